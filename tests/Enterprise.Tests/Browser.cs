@@ -58,7 +58,7 @@ namespace Enterprise.Tests
         /// <summary>The id of the link in the grid row that shows this text: the target for Link.</summary>
         public string RowLink(string rowText, string linkText)
         {
-            foreach (Match row in Regex.Matches(Html, "<tr>(.*?)</tr>", RegexOptions.Singleline))
+            foreach (Match row in Regex.Matches(Grid(), "<tr>(.*?)</tr>", RegexOptions.Singleline))
             {
                 if (row.Value.Contains(">" + rowText + "<"))
                 {
@@ -68,11 +68,17 @@ namespace Enterprise.Tests
             throw new Xunit.Sdk.XunitException("No grid row shows " + rowText);
         }
 
-        /// <summary>The value of a field as the page shows it; null when the page has no such field.</summary>
+        /// <summary>The value of a field or the selected option of a list as the page shows it; null when the page has no such field.</summary>
         public string Value(string name)
         {
             Match input = Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
-            return input.Success ? Attribute(input.Value, "value") ?? "" : null;
+            if (input.Success)
+            {
+                return Attribute(input.Value, "value") ?? "";
+            }
+            Match select = Regex.Match(Html, "<select[^>]*name=\"" + Regex.Escape(name) + "\".*?</select>", RegexOptions.Singleline);
+            Match option = Regex.Match(select.Value, "<option[^>]*selected=\"selected\"[^>]*>");
+            return select.Success ? Attribute(option.Success ? option.Value : Regex.Match(select.Value, "<option[^>]*>").Value, "value") : null;
         }
 
         /// <summary>The text the page's message box shows; empty when it is hidden.</summary>
@@ -86,14 +92,18 @@ namespace Enterprise.Tests
             return Regex.IsMatch(Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*disabled");
         }
 
-        /// <summary>The text of the grid's cells, a row a list.</summary>
-        public List<List<string>> GridRows()
+        /// <summary>The text of the grid's cells after its link columns, a row an array, the header first.</summary>
+        public List<string[]> GridRows(int linkColumns = 2)
         {
-            Match grid = Regex.Match(Html, "<table[^>]*id=\"grdMasterView\".*?</table>", RegexOptions.Singleline);
-            return Regex.Matches(grid.Value, "<tr>(.*?)</tr>", RegexOptions.Singleline)
+            return Regex.Matches(Grid(), "<tr>(.*?)</tr>", RegexOptions.Singleline)
                 .Select(row => Regex.Matches(row.Value, "<t[dh][^>]*>(.*?)</t[dh]>", RegexOptions.Singleline)
-                    .Select(cell => WebUtility.HtmlDecode(Regex.Replace(cell.Groups[1].Value, "<[^>]*>", "")).Trim()).ToList())
+                    .Skip(linkColumns).Select(cell => WebUtility.HtmlDecode(Regex.Replace(cell.Groups[1].Value, "<[^>]*>", "")).Trim()).ToArray())
                 .ToList();
+        }
+
+        private string Grid()
+        {
+            return Regex.Match(Html, "<table[^>]*id=\"grdMasterView\".*?</table>", RegexOptions.Singleline).Value;
         }
 
         private string Read(HttpResponseMessage response)
@@ -124,10 +134,9 @@ namespace Enterprise.Tests
                 }
                 fields[name] = Attribute(input.Value, "value") ?? (type == "checkbox" ? "on" : "");
             }
-            foreach (Match select in Regex.Matches(Html, "<select[^>]*>.*?</select>", RegexOptions.Singleline))
+            foreach (Match select in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\""))
             {
-                Match option = Regex.Match(select.Value, "<option selected=\"selected\"[^>]*>");
-                fields[Attribute(select.Value, "name")] = Attribute(option.Success ? option.Value : Regex.Match(select.Value, "<option[^>]*>").Value, "value");
+                fields[select.Groups[1].Value] = Value(select.Groups[1].Value);
             }
             foreach (var change in changes)
             {
