@@ -10,7 +10,7 @@ namespace CeaseFireLibrary
     public static class ExportToExcel
     {
         /// <summary>
-        /// Ends the response with fileName.xls: the table as HTML, with the heading above it when there is one.
+        /// Answers the request with fileName.xls: the table as HTML, with the heading above it when there is one.
         /// </summary>
         public static void ConvertDtToExcel(DataTable table, string fileName, string heading)
         {
@@ -41,7 +41,10 @@ namespace CeaseFireLibrary
             response.ContentType = "application/vnd.ms-excel";
             response.AddHeader("Content-Disposition", "attachment; filename=" + fileName + ".xls");
             response.Write(html.ToString());
-            response.End();
+            response.Flush();
+            // Mono's Response.End does not always stop the page, which would then write itself after the sheet.
+            response.SuppressContent = true;
+            HttpContext.Current.ApplicationInstance.CompleteRequest();
         }
     }
 }
