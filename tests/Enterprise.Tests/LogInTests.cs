@@ -10,7 +10,7 @@ namespace Enterprise.Tests
             Browser browser = Browser.SignIn();
 
             Assert.EndsWith("/CompanyMaster.aspx", browser.Address.AbsolutePath);
-            Assert.Contains("CEASEFIRE INDUSTRIES LTD", browser.Html);
+            Assert.Contains("<h2>Company Master</h2>", browser.Html);
         }
 
         [Fact]
