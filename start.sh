@@ -18,8 +18,9 @@ if [ -n "$need" ]; then
 fi
 
 # A running server is stopped before the build: a change to src/bin/ under it can hang it.
-[ -f "$run/nginx.pid" ] && nginx -p "$run" -c "$run/nginx.conf" -s stop 2>/dev/null || true
+pkill -f '\.run/nginx\.conf' || true
 pkill -f fastcgi-mono-server4 || true
+while pgrep -f '\.run/nginx\.conf|fastcgi-mono-server4' >/dev/null; do sleep 1; done
 dotnet build CeaseFireLibrary
 
 cluster=$(pg_lsclusters -h | awk 'NR==1 {print $1" "$2}')
