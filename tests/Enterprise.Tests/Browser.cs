@@ -32,6 +32,14 @@ namespace Enterprise.Tests
             return browser;
         }
 
+        /// <summary>Signs in, then opens the page.</summary>
+        public static Browser Open(string page, string code = "ADMIN", string password = "admin123")
+        {
+            Browser browser = SignIn(code, password);
+            browser.Get(page);
+            return browser;
+        }
+
         public string Get(string path)
         {
             return Read(client.GetAsync(new Uri(Site, path)).Result);

@@ -4,17 +4,12 @@ namespace Enterprise.Tests
 {
     public class CityMasterTests
     {
-        private static Browser Open()
-        {
-            Browser browser = Browser.SignIn();
-            browser.Get("Master/CityMaster.aspx");
-            return browser;
-        }
+        private const string Page = "Master/CityMaster.aspx";
 
         [Fact]
         public void ACityIsAddedSearchedViewedEditedExportedAndDeleted()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("txtState", "gujarat"), ("txtCityCode", "amd"), ("txtCityName", "Ahmedabad"), ("chkMetroCity", "on"));
             Assert.Equal("Record added successfully !", browser.Message());
             Assert.Contains(new[] { "Gujarat", "AMD", "AHMEDABAD", "Yes", "Yes" }, browser.GridRows());
@@ -28,7 +23,7 @@ namespace Enterprise.Tests
             Assert.Contains("AHMEDABAD", browser.Html);
             Assert.DoesNotContain("MUMBAI", browser.Html);
 
-            browser = Open();
+            browser = Browser.Open(Page);
             browser.Link(browser.RowLink("AMD", "View"));
             Assert.Equal("AHMEDABAD", browser.Value("txtCityName"));
             Assert.True(browser.IsDisabled("txtCityName"));
@@ -54,7 +49,7 @@ namespace Enterprise.Tests
         [Fact]
         public void TheListPagesTenCitiesAtATime()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             for (int i = 10; i < 20; i++)
             {
                 browser.Click("btnSave", ("txtState", "Kerala"), ("txtCityCode", "K" + i), ("txtCityName", "Kerala Town " + i));
@@ -70,7 +65,7 @@ namespace Enterprise.Tests
         [Fact]
         public void ACityNeedsAKnownStateACodeAndANameAndAnUnusedCode()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("txtState", ""), ("txtCityCode", "X1"), ("txtCityName", "X"));
             Assert.Equal("Please Check  state name !", browser.Message());
             browser.Click("btnSave", ("txtState", "Goa"), ("txtCityCode", ""), ("txtCityName", "X"));
@@ -81,6 +76,18 @@ namespace Enterprise.Tests
             Assert.Equal("Please check state name !", browser.Message());
             browser.Click("btnSave", ("txtState", "Goa"), ("txtCityCode", "mum"), ("txtCityName", "X"));
             Assert.Contains("duplicate key", browser.Message());
+        }
+
+        [Fact]
+        public void DeletingACityThatIsGoneAlreadyAsksForTheAdministrator()
+        {
+            Browser first = Browser.Open(Page);
+            first.Click("btnSave", ("txtState", "Punjab"), ("txtCityCode", "ASR"), ("txtCityName", "Amritsar"));
+            Browser second = Browser.Open(Page);
+            first.Link(first.RowLink("ASR", "Delete"));
+
+            second.Link(second.RowLink("ASR", "Delete"));
+            Assert.Equal("Please contact to administrator !", second.Message());
         }
     }
 }

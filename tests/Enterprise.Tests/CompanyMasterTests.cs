@@ -7,18 +7,11 @@ namespace Enterprise.Tests
     {
         private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
-        private static Browser Open(string code = "ADMIN", string password = "admin123")
-        {
-            Browser browser = Browser.SignIn(code, password);
-            browser.Get("CompanyMaster.aspx");
-            return browser;
-        }
-
         private static (string, string)[] Company(string name, params (string, string)[] changes)
         {
             var fields = new System.Collections.Generic.List<(string, string)> { ("txtCompanyName", name), ("txtGSTNo", "27AAACS1234K1Z5"),
                 ("txtRegistrationDate", "15/08/2019"), ("txtServiceTaxCategory", "Services"), ("txtPanNo", "AAACS1234K"), ("txtCINNo", "U12345MH2019PTC123456"),
-                ("txtCity", "mum"), ("txtState", "maharashtra"), ("txtMobile", "9876543210"), ("txtPhone", "+91 22-2345 6789") };
+                ("txtPincode", "400001"), ("txtCity", "mum"), ("txtState", "maharashtra"), ("txtMobile", "9876543210"), ("txtPhone", "+91 22-2345 6789") };
             fields.AddRange(changes);
             return fields.ToArray();
         }
@@ -31,10 +24,10 @@ namespace Enterprise.Tests
         [Fact]
         public void ACompanyIsAddedWithALogoViewedEditedExportedAndDeleted()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open("CompanyMaster.aspx");
             browser.Upload("btnSave", "imgUpload", "logo.png", Png, Company("Sunrise Traders"));
             Assert.Equal("Record added successfully !", browser.Message());
-            Assert.Contains(new[] { "SUNRISE TRADERS", "27AAACS1234K1Z5", "", "15/08/2019", "SERVICES", "AAACS1234K", "U12345MH2019PTC123456", "", "", "",
+            Assert.Contains(new[] { "SUNRISE TRADERS", "27AAACS1234K1Z5", "", "15/08/2019", "SERVICES", "AAACS1234K", "U12345MH2019PTC123456", "", "", "400001",
                 "MUM - MUMBAI", "Maharashtra", "9876543210", "+91 22-2345 6789", "", "" }, browser.GridRows());
             Assert.Equal("Website", browser.GridRows()[0][15]);
 
@@ -66,7 +59,7 @@ namespace Enterprise.Tests
             Assert.Contains("SUNRISE TRADERS", browser.Html);
             Assert.DoesNotContain("Company Logo", browser.Html);
 
-            browser = Open();
+            browser = Browser.Open("CompanyMaster.aspx");
             for (int i = 10; i < 20; i++)
             {
                 browser.Click("btnSave", Company("Branch Company " + i));
@@ -81,11 +74,12 @@ namespace Enterprise.Tests
         [Fact]
         public void TheCompanyIsCheckedBeforeItIsSaved()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open("CompanyMaster.aspx");
             (string Message, (string, string)[] Fields)[] cases =
             {
                 ("Please Check  Company Name !", Company("")),
                 ("Please Check GST !", Company("Checked Co", ("txtGSTNo", ""))),
+                ("Please Check Pincode !", Company("Checked Co", ("txtPincode", "-400001"))),
                 ("Please Check City !", Company("Checked Co", ("txtCity", ""))),
                 ("Please Check State !", Company("Checked Co", ("txtState", ""))),
                 ("Please Check  Phone No !", Company("Checked Co", ("txtPhone", "12-34"))),
@@ -111,7 +105,7 @@ namespace Enterprise.Tests
         [Fact]
         public void AnOrdinaryEmployeeCannotChangeTheCompanyNameOrLogo()
         {
-            Browser browser = Open("E001", "e001pass");
+            Browser browser = Browser.Open("CompanyMaster.aspx", "E001", "e001pass");
             Assert.True(browser.IsDisabled("txtCompanyName"));
             Assert.True(browser.IsDisabled("imgUpload"));
             Assert.False(browser.IsDisabled("txtGSTNo"));

@@ -4,17 +4,12 @@ namespace Enterprise.Tests
 {
     public class DepartmentMasterTests
     {
-        private static Browser Open()
-        {
-            Browser browser = Browser.SignIn();
-            browser.Get("GSISNEW/Master/DepartmentMaster.aspx");
-            return browser;
-        }
+        private const string Page = "GSISNEW/Master/DepartmentMaster.aspx";
 
         [Fact]
         public void ADepartmentIsAddedWithAHeadSearchedViewedEditedExportedAndDeleted()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("txtDepartmentName", "Accounts"), ("txtShortName", "acc"), ("txtDepartmentHead", "e001"), ("txtDepartmentHeadEMail", "accounts@ceasefire.example"));
             Assert.Equal("Record added successfully !", browser.Message());
             Assert.Contains(new[] { "ACCOUNTS", "ACC", "E001 - RAVI KUMAR", "accounts@ceasefire.example", "Yes" }, browser.GridRows());
@@ -59,7 +54,7 @@ namespace Enterprise.Tests
         [Fact]
         public void ADepartmentNeedsANameAndAShortName()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("txtDepartmentName", ""), ("txtShortName", "HR"));
             Assert.Equal("Please Check Department Name !", browser.Message());
             browser.Click("btnSave", ("txtDepartmentName", "Human Resources"), ("txtShortName", ""));

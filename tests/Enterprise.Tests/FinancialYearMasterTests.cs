@@ -4,17 +4,12 @@ namespace Enterprise.Tests
 {
     public class FinancialYearMasterTests
     {
-        private static Browser Open()
-        {
-            Browser browser = Browser.SignIn();
-            browser.Get("Master/FinancialYearMaster.aspx");
-            return browser;
-        }
+        private const string Page = "Master/FinancialYearMaster.aspx";
 
         [Fact]
         public void AYearIsAddedSearchedViewedEditedExportedAndDeleted()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("ddlStartYear", "2024"));
             Assert.Equal("Record added successfully !", browser.Message());
             Assert.Contains(new[] { "2024", "2025" }, browser.GridRows());
@@ -58,7 +53,7 @@ namespace Enterprise.Tests
         [Fact]
         public void AYearMustBeChosenAndNotTaken()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("ddlStartYear", "--Select--"));
             Assert.Equal("Please Check Start Year !", browser.Message());
             browser.Click("btnSave", ("ddlStartYear", "2030"));

@@ -4,17 +4,12 @@ namespace Enterprise.Tests
 {
     public class QualificationMasterTests
     {
-        private static Browser Open()
-        {
-            Browser browser = Browser.SignIn();
-            browser.Get("Master/QualificationMaster.aspx");
-            return browser;
-        }
+        private const string Page = "Master/QualificationMaster.aspx";
 
         [Fact]
         public void AQualificationIsAddedSearchedViewedEditedExportedAndDeleted()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("txtQualificationCode", "mba"), ("txtQualificationName", "Master of Business"));
             Assert.Equal("Record added successfully !", browser.Message());
             Assert.Contains(new[] { "MBA", "MASTER OF BUSINESS", "Yes" }, browser.GridRows());
@@ -59,7 +54,7 @@ namespace Enterprise.Tests
         [Fact]
         public void AQualificationNeedsANameAndAnUnusedCode()
         {
-            Browser browser = Open();
+            Browser browser = Browser.Open(Page);
             browser.Click("btnSave", ("txtQualificationCode", "BSC"), ("txtQualificationName", ""));
             Assert.Equal("Please Check Qualification Name !", browser.Message());
             browser.Click("btnSave", ("txtQualificationCode", ""), ("txtQualificationName", "Science"));

@@ -8,8 +8,7 @@ namespace Enterprise.Tests
         public void TheAdminListsNarrowsKillsAndExportsTheOfficesActiveSessions()
         {
             Browser.SignIn("E002", "e002pass");
-            Browser browser = Browser.SignIn();
-            browser.Get("Master/UserSession.aspx");
+            Browser browser = Browser.Open("Master/UserSession.aspx");
             Assert.Equal("HO - HEAD OFFICE", browser.Value("txtOfficeName"));
             Assert.Contains(browser.GridRows(1), row => row.Length > 2 && row[1] == "E002" && row[2] == "ANITA SHARMA");
             Assert.Contains(browser.GridRows(1), row => row.Length > 2 && row[1] == "ADMIN");
@@ -31,8 +30,7 @@ namespace Enterprise.Tests
         [Fact]
         public void AnotherOfficeHasNoActiveSessions()
         {
-            Browser browser = Browser.SignIn();
-            browser.Get("Master/UserSession.aspx");
+            Browser browser = Browser.Open("Master/UserSession.aspx");
             browser.Click("btnSearch", ("txtOfficeName", "BR - BRANCH"));
             Assert.Empty(browser.GridRows(1));
             Assert.Null(browser.Value("lnkExport"));
@@ -41,8 +39,7 @@ namespace Enterprise.Tests
         [Fact]
         public void AdvancePayoutOpens()
         {
-            Browser browser = Browser.SignIn();
-            browser.Get("Transaction/AdvancePayout.aspx");
+            Browser browser = Browser.Open("Transaction/AdvancePayout.aspx");
             Assert.True(browser.Response.IsSuccessStatusCode);
             Assert.Contains("<h2>Advance Payout</h2>", browser.Html);
         }
