@@ -56,7 +56,8 @@ namespace CeaseFireLibrary
             {
                 return !required;
             }
-            return Regex.IsMatch(text, @"^\+?[0-9 \-]+$") && Regex.Matches(text, "[0-9]").Count >= 6 && Regex.Matches(text, "[0-9]").Count <= 15;
+            int digits = Regex.Matches(text, "[0-9]").Count;
+            return Regex.IsMatch(text, @"^\+?[0-9 \-]+$") && digits >= 6 && digits <= 15;
         }
 
         /// <summary>
