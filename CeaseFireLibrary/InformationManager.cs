@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace CeaseFireLibrary
 {
@@ -62,14 +60,9 @@ namespace CeaseFireLibrary
         /// </summary>
         public static DataRow GetLogInDetail(string employeeCode, string password)
         {
-            string hash;
-            using (SHA256 sha = SHA256.Create())
-            {
-                hash = BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(password))).Replace("-", "").ToLower();
-            }
             return DataAccess.GetRow(@"SELECT e.EmployeeID, e.EmployeeName, o.OfficeCode || ' - ' || o.OfficeName AS OfficeCodeName, c.CompanyName
                 FROM EmployeeMaster e JOIN OfficeMaster o ON o.OfficeID = e.OfficeID JOIN CompanyMaster c ON c.CompanyID = o.CompanyID
-                WHERE upper(e.EmployeeCode) = upper(@p0) AND e.Password = @p1", employeeCode.Trim(), hash);
+                WHERE upper(e.EmployeeCode) = upper(@p0) AND e.Password = crypt(@p1, e.Password)", employeeCode.Trim(), password);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 -- Tables and seed rows of the CeaseFire back office (PostgreSQL). Ids are uuid; each table's key is its first column.
 DROP SCHEMA IF EXISTS public CASCADE;
 CREATE SCHEMA public;
+CREATE EXTENSION pgcrypto;
 
 CREATE TABLE StateMaster (
     StateID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
@@ -101,9 +102,9 @@ SELECT 'CEASEFIRE INDUSTRIES LTD', '27AABCC1234D1Z5', 'AABCC1234D', 'ANDHERI EAS
 INSERT INTO OfficeMaster (OfficeCode, OfficeName, CompanyID)
 SELECT 'HO', 'HEAD OFFICE', CompanyID FROM CompanyMaster;
 
--- Passwords are stored as SHA-256 hex: ADMIN / admin123, E001 / e001pass, E002 / e002pass.
+-- Passwords are stored as salted bcrypt hashes (pgcrypto): ADMIN / admin123, E001 / e001pass, E002 / e002pass.
 INSERT INTO EmployeeMaster (EmployeeCode, EmployeeName, OfficeEmailID, OfficeID, Password)
-SELECT v.code, v.name, v.email, OfficeID, encode(sha256(convert_to(v.pass, 'UTF8')), 'hex')
+SELECT v.code, v.name, v.email, OfficeID, crypt(v.pass, gen_salt('bf', 10))
 FROM OfficeMaster, (VALUES ('ADMIN', 'SUPER USER', 'admin@ceasefire.example', 'admin123'),
                            ('E001', 'RAVI KUMAR', 'ravi@ceasefire.example', 'e001pass'),
                            ('E002', 'ANITA SHARMA', 'anita@ceasefire.example', 'e002pass')) AS v(code, name, email, pass);
