@@ -76,7 +76,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     #endregion
@@ -90,7 +90,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     private void FillGridView()
@@ -112,7 +112,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     private void SetCtrlFocus()
@@ -170,50 +170,50 @@ public partial class CompanyMaster : System.Web.UI.Page
         {
             if (String.IsNullOrEmpty(txtCompanyName.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check  Company Name !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check  Company Name !");
                 txtCompanyName.Focus();
                 return;
             }
             if (string.IsNullOrEmpty(txtGSTNo.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check GST !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check GST !");
                 txtGSTNo.Focus();
                 return;
             }
             if (GenericConversion.ConvertToInt64(txtPincode.Text) < 0)
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Pincode !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Pincode !");
                 txtPincode.Focus();
                 return;
             }
             if (String.IsNullOrEmpty(txtCity.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check City !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check City !");
                 txtCity.Focus();
                 return;
             }
             if (String.IsNullOrEmpty(txtState.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check State !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check State !");
                 txtState.Focus();
                 return;
             }
             if (!Helper.ValidatePhoneNo(txtPhone.Text, false))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check  Phone No !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check  Phone No !");
                 
                 txtPhone.Focus();
                 return;
             }
             if (!Helper.ValidateMobleNo(txtMobile.Text, false))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Mobile No !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Mobile No !");
                 txtMobile.Focus();
                 return;
             }
             if (!Helper.ValidatePhoneNo(txtPhone.Text, false))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Phone No !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Phone No !");
                 txtPhone.Focus();
                 return;
             }
@@ -223,7 +223,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             {
                 if (State == Guid.Empty)
                 {
-                    MessageBox.Show(Message.MessageType.error, "Please Check State Name !");
+                    MessageBox.Show(Message.MessageType.Error, "Please Check State Name !");
                     txtState.Focus();
                     return;
                 }
@@ -232,7 +232,7 @@ public partial class CompanyMaster : System.Web.UI.Page
 
                 if (Errstr.ToUpper() != "SUCCESS")
                 {
-                    MessageBox.Show(Message.MessageType.error, Errstr);
+                    MessageBox.Show(Message.MessageType.Error, Errstr);
                     txtGSTNo.Focus();
                     return;
                 }
@@ -241,7 +241,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             Guid CityID = PKMaster.GetCityID(Helper.GetCode(txtCity.Text));
             if (CityID == Guid.Empty)
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check City Name !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check City Name !");
                 txtCity.Focus(); ;
                 return;
             }
@@ -288,14 +288,14 @@ public partial class CompanyMaster : System.Web.UI.Page
                 }
                 else
                 {
-                    MessageBox.Show(Message.MessageType.error, "Ony JPG/JPEG/PNG allowed !");
+                    MessageBox.Show(Message.MessageType.Error, "Ony JPG/JPEG/PNG allowed !");
                     return;
                 }
             }
 
             TransactionManager.Save(row, "CompanyMaster");
 
-            MessageBox.Show(Message.MessageType.success, "Record added successfully !");
+            MessageBox.Show(Message.MessageType.Success, "Record added successfully !");
             ClearControl();
             SetCtrlFocus();
             GetData();
@@ -305,12 +305,12 @@ public partial class CompanyMaster : System.Web.UI.Page
         {
             if (ex.Message.Contains("IX_CompanyName"))
             {
-                MessageBox.Show(Message.MessageType.error, "Company Name already exists !");
+                MessageBox.Show(Message.MessageType.Error, "Company Name already exists !");
                 txtCompanyName.Focus();
             }
             else
             {
-                MessageBox.Show(Message.MessageType.error, ex.Message);
+                MessageBox.Show(Message.MessageType.Error, ex.Message);
                 txtCompanyName.Focus();
             }
         }
@@ -321,74 +321,74 @@ public partial class CompanyMaster : System.Web.UI.Page
         {
             if (vsMasterID == Guid.Empty)
             {
-                MessageBox.Show(Message.MessageType.error, "Please select the record !");
+                MessageBox.Show(Message.MessageType.Error, "Please select the record !");
                 txtCompanyName.Focus();
                 return;
             }
             if (String.IsNullOrEmpty(txtCompanyName.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check  Company Name !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check  Company Name !");
                 txtCompanyName.Focus();               
                 return;
             }
             if (string.IsNullOrEmpty(txtGSTNo.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check GST !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check GST !");
                 txtGSTNo.Focus();
                 return;
             }
             if (GenericConversion.ConvertToInt64(txtPincode.Text) < 0)
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Pincode !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Pincode !");
                 txtPincode.Focus();
                 return;
             }
             if (String.IsNullOrEmpty(txtCity.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check City !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check City !");
                 txtCity.Focus();
                 return;
             }
             if (String.IsNullOrEmpty(txtState.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check State !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check State !");
                 txtState.Focus();
                 return;
             }
             if (!Helper.ValidatePhoneNo(txtPhone.Text, false))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check  Phone No !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check  Phone No !");
                 txtPhone.Focus();
                 return;
             }
             if (!Helper.ValidateMobleNo(txtMobile.Text, false))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Mobile No !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Mobile No !");
                 txtMobile.Focus();
                 return;
             }
             if (!Helper.ValidatePhoneNo(txtPhone.Text, false))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Phone No !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Phone No !");
                 txtPhone.Focus();
                 return;
             }
             if (string.IsNullOrEmpty(txtPanNo.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check PAN Number !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check PAN Number !");
                 txtPanNo.Focus();
                 return;
             }
             if (string.IsNullOrEmpty(txtCINNo.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check CIN Number !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check CIN Number !");
                 txtCINNo.Focus();
                 return;
             }
 
             if (string.IsNullOrEmpty(txtServiceTaxCategory.Text))
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check Service Tax Category !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check Service Tax Category !");
                 txtServiceTaxCategory.Focus();
                 return;
             }
@@ -399,7 +399,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             {
                 if (State == Guid.Empty)
                 {
-                    MessageBox.Show(Message.MessageType.error, "Please Check State Name !");
+                    MessageBox.Show(Message.MessageType.Error, "Please Check State Name !");
                     txtState.Focus();
                     return;
                 }
@@ -408,7 +408,7 @@ public partial class CompanyMaster : System.Web.UI.Page
 
                 if (Errstr.ToUpper() != "SUCCESS")
                 {
-                    MessageBox.Show(Message.MessageType.error, Errstr);
+                    MessageBox.Show(Message.MessageType.Error, Errstr);
                     txtGSTNo.Focus();
                     return;
                 }
@@ -417,7 +417,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             Guid CityID = PKMaster.GetCityID(Helper.GetCode(txtCity.Text));
             if (CityID == Guid.Empty)
             {
-                MessageBox.Show(Message.MessageType.error, "Please Check City Name !");
+                MessageBox.Show(Message.MessageType.Error, "Please Check City Name !");
                 txtCity.Focus(); ;
                 return;
             }
@@ -465,14 +465,14 @@ public partial class CompanyMaster : System.Web.UI.Page
                 }
                 else
                 {
-                    MessageBox.Show(Message.MessageType.error, "Ony JPG/JPEG/PNG allowed !");
+                    MessageBox.Show(Message.MessageType.Error, "Ony JPG/JPEG/PNG allowed !");
                     return;
                 }
             }
 
             TransactionManager.Update(row, "CompanyMaster");
 
-            MessageBox.Show(Message.MessageType.success, "Record added successfully !");
+            MessageBox.Show(Message.MessageType.Success, "Record added successfully !");
             ClearControl();
             SetCtrlFocus();
             GetData();
@@ -482,12 +482,12 @@ public partial class CompanyMaster : System.Web.UI.Page
         {
             if (ex.Message.Contains("IX_CompanyName"))
             {
-                MessageBox.Show(Message.MessageType.error, "Company Name already exists !");
+                MessageBox.Show(Message.MessageType.Error, "Company Name already exists !");
                 txtCompanyName.Focus();
             }
             else
             {
-                MessageBox.Show(Message.MessageType.error, ex.Message);
+                MessageBox.Show(Message.MessageType.Error, ex.Message);
                 txtCompanyName.Focus();
             }
         }
@@ -504,7 +504,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
             txtCompanyName.Focus();
         }
     }
@@ -526,7 +526,7 @@ public partial class CompanyMaster : System.Web.UI.Page
 
                     if (TransactionManager.Delete(row, "CompanyMaster"))
                     {
-                        MessageBox.Show(Message.MessageType.success, "Record deleted successfully !");
+                        MessageBox.Show(Message.MessageType.Success, "Record deleted successfully !");
                         GetData();
                         DisableEnable(true);
                         FillGridView();
@@ -535,7 +535,7 @@ public partial class CompanyMaster : System.Web.UI.Page
                     }
                     else
                     {
-                        MessageBox.Show(Message.MessageType.error, "Please contact to administrator !");
+                        MessageBox.Show(Message.MessageType.Error, "Please contact to administrator !");
                     }
                 }
                 else if (actualCommand == "Edit")
@@ -554,7 +554,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
             txtCompanyName.Focus();
         }
     }
@@ -574,7 +574,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
             txtCompanyName.Focus();
         }
     }
@@ -591,7 +591,7 @@ public partial class CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
             txtCompanyName.Focus();
         }
     }
@@ -672,13 +672,13 @@ public partial class CompanyMaster : System.Web.UI.Page
             }
             else
             {
-                MessageBox.Show(Message.MessageType.error, "There is no record to export!");
+                MessageBox.Show(Message.MessageType.Error, "There is no record to export!");
             }
 
         }
         catch (Exception ex)
         {
-            MessageBox.Show(Message.MessageType.error, ex.Message);
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
             txtCompanyName.Focus();
         }
     }

@@ -229,7 +229,7 @@ public partial class Master_CityMaster : System.Web.UI.Page
             dr["IsActive"] = true;
             dr["IsMetroCity"] = chkMetroCity.Checked;
             TransactionManager.Save(dr, "CityMaster");
-            MessageBox.Show(Message.MessageType.Sucess, "Record added successfully !");
+            MessageBox.Show(Message.MessageType.Success, "Record added successfully !");
             ClearControl();
             SetCtrlFocus();
             GetData();
@@ -292,7 +292,7 @@ public partial class Master_CityMaster : System.Web.UI.Page
             dr["IsActive"] = chkIsActive.Checked;
             dr["IsMetroCity"] = chkMetroCity.Checked;
             TransactionManager.Update(dr, "CityMaster");
-            MessageBox.Show(Message.MessageType.Sucess, "Record updated successfully !");
+            MessageBox.Show(Message.MessageType.Success, "Record updated successfully !");
             ClearControl();
             SetCtrlFocus();
             GetData();
@@ -341,7 +341,7 @@ public partial class Master_CityMaster : System.Web.UI.Page
                     // Delete record from databse 
                     if (TransactionManager.Delete(dr, "CityMaster"))
                     {
-                        MessageBox.Show(Message.MessageType.Sucess, "Record deleted successfully !");
+                        MessageBox.Show(Message.MessageType.Success, "Record deleted successfully !");
                         GetData();
                         DisableEnable(true);
                         FillGridView();

@@ -205,7 +205,7 @@ public partial class Master_FinancialYearMaster : System.Web.UI.Page
             dr["StartYear"] = ddlStartYear.SelectedValue;     
              dr["EndYear"] = GenericConversion.ConvertToInt32( ddlStartYear.SelectedValue) + 1;     
             TransactionManager.Save(dr, "FinancialYearMaster");
-            MessageBox.Show(Message.MessageType.Sucess, "Record added successfully !");
+            MessageBox.Show(Message.MessageType.Success, "Record added successfully !");
             ClearControl();
             SetCtrlFocus();
             GetData();
@@ -244,7 +244,7 @@ public partial class Master_FinancialYearMaster : System.Web.UI.Page
             dr["StartYear"] = ddlStartYear.SelectedValue;
             dr["EndYear"] = GenericConversion.ConvertToInt32(ddlStartYear.SelectedValue) + 1;
             TransactionManager.Update(dr, "FinancialYearMaster");
-            MessageBox.Show(Message.MessageType.Sucess, "Record updated successfully !");
+            MessageBox.Show(Message.MessageType.Success, "Record updated successfully !");
             ClearControl();
             GetData();
             FillGridView();
@@ -316,7 +316,7 @@ public partial class Master_FinancialYearMaster : System.Web.UI.Page
                     // Delete record from databse 
                     if (TransactionManager.Delete(dr, "FinancialYearMaster"))
                     {
-                        MessageBox.Show(Message.MessageType.Sucess, "Record deleted successfully !");
+                        MessageBox.Show(Message.MessageType.Success, "Record deleted successfully !");
                         GetData();
                         FillGridView();
                         ClearControl();

@@ -7,17 +7,11 @@ using System.Web.UI;
 /// </summary>
 public partial class Message : UserControl
 {
-    /// <summary>
-    /// The kinds of message; the spellings the pages use of one kind share its value.
-    /// </summary>
     public enum MessageType
     {
-        Error = 0,
-        error = Error,
-        Information = 1,
-        Success = 2,
-        success = Success,
-        Sucess = Success
+        Error,
+        Information,
+        Success
     }
 
     public void Show(MessageType type, string text)
