@@ -63,7 +63,7 @@ namespace CeaseFireLibrary
         /// <summary>
         /// A mobile number is 10 digits; empty is valid unless required.
         /// </summary>
-        public static bool ValidateMobleNo(string text, bool required)
+        public static bool ValidateMobileNo(string text, bool required)
         {
             if (string.IsNullOrEmpty(text))
             {

@@ -205,7 +205,7 @@ public partial class CompanyMaster : System.Web.UI.Page
                 txtPhone.Focus();
                 return;
             }
-            if (!Helper.ValidateMobleNo(txtMobile.Text, false))
+            if (!Helper.ValidateMobileNo(txtMobile.Text, false))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Mobile No !");
                 txtMobile.Focus();
@@ -361,7 +361,7 @@ public partial class CompanyMaster : System.Web.UI.Page
                 txtPhone.Focus();
                 return;
             }
-            if (!Helper.ValidateMobleNo(txtMobile.Text, false))
+            if (!Helper.ValidateMobileNo(txtMobile.Text, false))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Mobile No !");
                 txtMobile.Focus();
