@@ -688,43 +688,43 @@ public partial class CompanyMaster : System.Web.UI.Page
     {
         try
         {
-            float percentWidth;
+            float ratio;
             newFile.Position = 0;
             //Create the image
             System.Drawing.Image newImage = System.Drawing.Image.FromStream(newFile);
-            int newHeight = newImage.Width;
-            int newWidth = newImage.Height;
+            int newWidth = newImage.Width;
+            int newHeight = newImage.Height;
 
             if (!finalImage)
             {
-                if (newHeight > maxWidth)
+                if (newWidth > maxWidth)
                 {
-                    percentWidth = newHeight / (float)maxWidth; //Convert Width first
-                    newHeight = (int)(newHeight / percentWidth); //Squeeze the Height ratio
-                    newWidth = (int)(newWidth / percentWidth);  //Squeeze the width ratio
+                    ratio = newWidth / (float)maxWidth; //Convert Width first
+                    newWidth = (int)(newWidth / ratio); //Squeeze the width ratio
+                    newHeight = (int)(newHeight / ratio);  //Squeeze the Height ratio
                 }
 
-                if (newWidth > maxHeight)
+                if (newHeight > maxHeight)
                 {
-                    percentWidth = newWidth / (float)maxHeight; //Convert Height second
-                    newWidth = (int)(newWidth / percentWidth); //Squeeze the Height ratio
-                    newHeight = (int)(newHeight / percentWidth); //Squeeze the width ratio
+                    ratio = newHeight / (float)maxHeight; //Convert Height second
+                    newHeight = (int)(newHeight / ratio); //Squeeze the Height ratio
+                    newWidth = (int)(newWidth / ratio); //Squeeze the width ratio
                 }
             }
             else
             {
-                if (newWidth > 65)
+                if (newHeight > 65)
                 {
-                    newWidth = 65;
+                    newHeight = 65;
                 }
-                if (newHeight > 250)
+                if (newWidth > 250)
                 {
-                    newWidth = 65;
-                    newHeight = 250;
+                    newHeight = 65;
+                    newWidth = 250;
                 }
             }
             //Create a new bitmap and draw the new image
-            System.Drawing.Bitmap newResizedImage = new System.Drawing.Bitmap(newHeight, newWidth);
+            System.Drawing.Bitmap newResizedImage = new System.Drawing.Bitmap(newWidth, newHeight);
             System.Drawing.Graphics myDraw = System.Drawing.Graphics.FromImage((System.Drawing.Image)newResizedImage);
             System.Drawing.SolidBrush myBrush = new System.Drawing.SolidBrush(System.Drawing.Color.White);
             myDraw.FillRectangle(myBrush, 0, 0, newResizedImage.Width, newResizedImage.Height);
