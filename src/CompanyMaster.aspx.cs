@@ -242,7 +242,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             if (CityID == Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check City Name !");
-                txtCity.Focus(); ;
+                txtCity.Focus();
                 return;
             }
 
@@ -269,7 +269,7 @@ public partial class CompanyMaster : System.Web.UI.Page
 
             if (imgUpload.HasFile)
             {
-                if (System.IO.Path.GetExtension(imgUpload.FileName.ToString()).ToLower() == ".jpeg" || System.IO.Path.GetExtension(imgUpload.FileName.ToString()).ToLower() == ".jpg" || System.IO.Path.GetExtension(imgUpload.FileName.ToString()).ToLower() == ".png")
+                if (System.IO.Path.GetExtension(imgUpload.FileName).ToLower() == ".jpeg" || System.IO.Path.GetExtension(imgUpload.FileName).ToLower() == ".jpg" || System.IO.Path.GetExtension(imgUpload.FileName).ToLower() == ".png")
                 {
                     string VirPath = "~/images/";
                     HttpPostedFile file = imgUpload.PostedFile;
@@ -418,7 +418,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             if (CityID == Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check City Name !");
-                txtCity.Focus(); ;
+                txtCity.Focus();
                 return;
             }
 
@@ -446,7 +446,7 @@ public partial class CompanyMaster : System.Web.UI.Page
 
             if (imgUpload.HasFile)
             {
-                if (System.IO.Path.GetExtension(imgUpload.FileName.ToString()).ToLower() == ".jpeg" || System.IO.Path.GetExtension(imgUpload.FileName.ToString()).ToLower() == ".jpg" || System.IO.Path.GetExtension(imgUpload.FileName.ToString()).ToLower() == ".png")
+                if (System.IO.Path.GetExtension(imgUpload.FileName).ToLower() == ".jpeg" || System.IO.Path.GetExtension(imgUpload.FileName).ToLower() == ".jpg" || System.IO.Path.GetExtension(imgUpload.FileName).ToLower() == ".png")
                 {
                     string VirPath = "~/images/";
                     HttpPostedFile file = imgUpload.PostedFile;
@@ -598,7 +598,7 @@ public partial class CompanyMaster : System.Web.UI.Page
     private void ViewRecord(GridViewCommandEventArgs e)
     {
         vsMasterID = new Guid(e.CommandArgument.ToString());
-        DataRow[] result = (vsMasterDataSet.Tables[0].Select("[CompanyID]= '" + vsMasterID + "'"));
+        DataRow[] result = vsMasterDataSet.Tables[0].Select("[CompanyID]= '" + vsMasterID + "'");
         if (result != null && result.Length > 0)
         {
             txtCompanyName.Text = result[0]["Company Name"].ToString();
@@ -725,7 +725,7 @@ public partial class CompanyMaster : System.Web.UI.Page
             }
             //Create a new bitmap and draw the new image
             System.Drawing.Bitmap newResizedImage = new System.Drawing.Bitmap(newWidth, newHeight);
-            System.Drawing.Graphics myDraw = System.Drawing.Graphics.FromImage((System.Drawing.Image)newResizedImage);
+            System.Drawing.Graphics myDraw = System.Drawing.Graphics.FromImage(newResizedImage);
             System.Drawing.SolidBrush myBrush = new System.Drawing.SolidBrush(System.Drawing.Color.White);
             myDraw.FillRectangle(myBrush, 0, 0, newResizedImage.Width, newResizedImage.Height);
             myDraw.DrawImage(newImage, 0, 0, newResizedImage.Width, newResizedImage.Height);
