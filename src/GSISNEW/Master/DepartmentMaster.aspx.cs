@@ -32,7 +32,7 @@ public partial class Master_DepartmentMaster : System.Web.UI.Page
     {
         get
         {
-            return (ViewState[kMasterID] != null == true) ? new Guid(ViewState[kMasterID].ToString()) : Guid.Empty;
+            return (ViewState[kMasterID] != null) ? new Guid(ViewState[kMasterID].ToString()) : Guid.Empty;
 
         }
         set
@@ -49,7 +49,7 @@ public partial class Master_DepartmentMaster : System.Web.UI.Page
     {
         get
         {
-            return (ViewState[kMasterDataSet] != null == true) ? ViewState[kMasterDataSet] as DataSet : null;
+            return (ViewState[kMasterDataSet] != null) ? ViewState[kMasterDataSet] as DataSet : null;
         }
         set
         {
@@ -407,8 +407,7 @@ public partial class Master_DepartmentMaster : System.Web.UI.Page
 
                     DataRow dr = TransactionManager.CreateDataRow("DepartmentMaster");
                     dr["DepartmentID"] = DepartmentID;
-                    Boolean flag = TransactionManager.Delete(dr, "DepartmentMaster");
-                    if (flag == true)
+                    if (TransactionManager.Delete(dr, "DepartmentMaster"))
                     {
                         MessageBox.Show(Message.MessageType.Success, "Record deleted successfully !");
                         GetData();
