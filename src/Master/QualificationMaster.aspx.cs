@@ -343,8 +343,7 @@ public partial class Master_QualificationMaster : System.Web.UI.Page
     {
         trActive.Visible = true;
         vsMasterID = new Guid(e.CommandArgument.ToString());
-        DataRow[] foundRows;
-        foundRows = vsMasterDataSet.Tables[0].Select("[QualificationID]= '" + vsMasterID + "'");
+        DataRow[] foundRows = vsMasterDataSet.Tables[0].Select("[QualificationID]= '" + vsMasterID + "'");
         if (foundRows != null && foundRows.Length > 0)
         {
             txtQualificationName.Text = foundRows[0]["Qualification Name"].ToString();

@@ -119,8 +119,7 @@ public partial class Master_UserSession : System.Web.UI.Page
         {
             if (vsMasterDataSet != null && vsMasterDataSet.Tables.Count > 0 && vsMasterDataSet.Tables[0].Rows.Count > 0)
             {
-                DataTable dtToExport;
-                dtToExport = vsMasterDataSet.Tables[0].Copy();
+                DataTable dtToExport = vsMasterDataSet.Tables[0].Copy();
                 dtToExport.Columns.Add("SL#", typeof(int)).SetOrdinal(0);
                 Helper.DeleteColumn(dtToExport, "EmployeeID");
                 for (int i = 0; i < vsMasterDataSet.Tables[0].Rows.Count; i++)
